@@ -1,0 +1,9 @@
+namespace CYRAREL.ADV.Core.Common
+{
+    public enum AppointmentStatuses
+    {
+        Scheduled,
+        Completed,
+        Cancelled
+    }
+}

@@ -1,0 +1,9 @@
+namespace CYRAREL.ADV.Core.Common
+{
+    public enum EstimateStatus
+    {
+        Pending,
+        Approved,
+        Rejected
+    }
+}

@@ -1,0 +1,8 @@
+namespace CYRAREL.ADV.Core.Common
+{
+    public enum LibraryTypes
+    {
+        Clinic,
+        Site
+    }
+}

@@ -1,0 +1,7 @@
+namespace CYRAREL.ADV.Infrastructure.Interfaces
+{
+    public interface ILogger
+    {
+        void Error(Exception exception);
+    }
+}

@@ -1,0 +1,10 @@
+namespace CYRAREL.ADV.Infrastructure.Models.Database
+{
+    public class CategoryVariants
+    {
+        public long Id { get; set; }
+        public long CategoryId { get; set; }
+        public string? Name { get; set; }
+        public bool Status { get; set; }
+    }
+}
