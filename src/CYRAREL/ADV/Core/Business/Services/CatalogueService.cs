@@ -860,6 +860,7 @@ namespace CYRAREL.ADV.Core.Business.Services
                             Status = true,
                             Name = request.Name,
                             Description = request.Description,
+                            Logo = request.Logo,
                             SortOrder = request.SortOrder
                         };
 
@@ -1254,6 +1255,7 @@ namespace CYRAREL.ADV.Core.Business.Services
                                         ProductId = request.Id,
                                         MediaInfo = medInfo.MediaInfo,
                                         SortOrder = medInfo.SortOrder,
+                                        ContentType = medInfo.ContentType,
                                         Status = true
                                     };
                                     unitOfWork.ProductImageRepository.Add(c);
