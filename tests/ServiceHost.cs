@@ -26,7 +26,7 @@ namespace CYRAREL.ADV.Tests
         {
             Utility = new UtilityFunctions(Configuration);
             Catalogue = new CatalogueService(Logger, Connection, Utility);
-            Site = new SiteService(Logger, Connection, Configuration);
+            Site = new SiteService(Logger, Connection, Configuration, Utility);
             Core = new CoreService(Logger, Connection, Utility);
             Administration = new AdministrationService(Logger, Connection, Configuration, Utility);
         }

@@ -16,12 +16,14 @@ namespace CYRAREL.ADV.Core.Business.Services
         private readonly ILogger _logger;
         private readonly IDbConnection _connection;
         private readonly IConfiguration _configuration;
+        private readonly IUtilityFunctions _utilityFunctions;
 
-        public SiteService(ILogger logger, IDbConnection connection, IConfiguration configuration)
+        public SiteService(ILogger logger, IDbConnection connection, IConfiguration configuration, IUtilityFunctions utilityFunctions)
         {
             _connection = connection;
             _logger = logger;
             _configuration = configuration;
+            _utilityFunctions = utilityFunctions;
         }
 
         public Response<bool> Estimates(EstimateRequest request)
@@ -118,9 +120,25 @@ namespace CYRAREL.ADV.Core.Business.Services
         {
             Response<bool> response = new Response<bool>
             {
-                Data = true,
+                Data = false,
                 StatusCode = HttpStatusCode.OK
             };
+
+            if (!string.IsNullOrEmpty(loginId))
+            {
+                var customerInfo = GetCustomer(loginId);
+                if (customerInfo != null)
+                {
+                    string template = System.IO.File.ReadAllText(_configuration.GetSection("EMAILS:FORGOT_PASSWORD_EMAIL_BODY").Value);
+                    template = template.Replace("{0}", _configuration.GetSection("General:APP_HOST_URL").Value + "update-password?loginId=" + customerInfo.EmailAddress + "&key=" + customerInfo.PasswordSalt);
+                    template = template.Replace("{1}", customerInfo.FirstName + " " + customerInfo.LastName);
+                    response.Data = _utilityFunctions.SendEmail(customerInfo.EmailAddress,
+                        _configuration.GetSection("EMAILS:FORGOT_PASSWORD_EMAIL_SUBJECT").Value,
+                        template,
+                        _configuration.GetSection("SMTP:FROM_NAME").Value,
+                        _configuration.GetSection("SMTP:FROM_EMAIL").Value);
+                }
+            }
 
             return response;
         }
