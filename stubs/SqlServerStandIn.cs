@@ -1,6 +1,7 @@
 // Stand-in for SQL Server, which can't be had here: a SQLite database opened through
 // Microsoft.Data.Sqlite, with the two SQL Server functions that the project's SQL calls added,
-// FORMAT(datetime, pattern) and SCOPE_IDENTITY(). A new database gets the shipped schema.
+// FORMAT(datetime, pattern) and SCOPE_IDENTITY(). A new database gets the shipped schema, with its
+// DECIMAL columns stored as REAL, so that whole and fractional amounts read back as one type.
 using System.Globalization;
 using Microsoft.Data.Sqlite;
 
@@ -19,7 +20,7 @@ namespace Stubs
                 command.CommandText = "SELECT COUNT(*) FROM sqlite_master";
                 if ((long)command.ExecuteScalar()! == 0)
                 {
-                    command.CommandText = File.ReadAllText(schemaPath);
+                    command.CommandText = File.ReadAllText(schemaPath).Replace("DECIMAL(18,2)", "REAL");
                     command.ExecuteNonQuery();
                 }
             }

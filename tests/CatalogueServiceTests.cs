@@ -152,14 +152,14 @@ namespace CYRAREL.ADV.Tests
             Assert.All(variant.Options!, o => Assert.Equal(saved.Data, o.CategoryVariantId));
         }
 
-        private Response<long> Product(string name, long categoryId)
+        private Response<long> Product(string name, long categoryId, decimal salesPrice = 12.5m)
         {
             return Catalogue.PostProducts(new ProductRequest
             {
                 Name = name,
                 CategoryId = categoryId,
                 Tags = "new|sale",
-                SalesPrice = 12.5m,
+                SalesPrice = salesPrice,
                 MediaInfos = new List<ProductImageRequest> { new ProductImageRequest { MediaInfo = "front.png", ContentType = "image/png", SortOrder = 1 }, new ProductImageRequest { MediaInfo = "side.jpg", ContentType = "image/jpeg", SortOrder = 2 } },
                 Specifications = new List<ProductSpecificationRequest> { new ProductSpecificationRequest { FieldSetId = 1, FieldId = 2, FieldValue = "60cm" }, new ProductSpecificationRequest { FieldSetId = 1, FieldId = 3, FieldValue = "white" } },
                 RelatedProducts = new List<RelatedProductRequest> { new RelatedProductRequest { RelatedProductId = 40, SortOrder = 1 }, new RelatedProductRequest { RelatedProductId = 41, SortOrder = 2 } }
@@ -170,11 +170,14 @@ namespace CYRAREL.ADV.Tests
         public void ProductsComeBackWithCategoryChildListsAndTags()
         {
             long kitchens = Category("Kitchens");
-            var saved = Product("Sink", kitchens);
+            var saved = Product("Sink", kitchens, 420.50m);
+            Product("Tap", kitchens, 189m);
 
-            var product = Assert.Single(Catalogue.GetProducts().Data!);
+            var products = Catalogue.GetProducts().Data!;
+            var product = products.Single(p => p.Name == "Sink");
 
-            Assert.Equal((saved.Data, "Sink", "Kitchens", 12.5m), (product.Id, product.Name, product.Category, product.SalesPrice));
+            Assert.Equal((saved.Data, "Sink", "Kitchens", 420.50m), (product.Id, product.Name, product.Category, product.SalesPrice));
+            Assert.Equal(189m, products.Single(p => p.Name == "Tap").SalesPrice);
             Assert.Equal(new[] { "new", "sale" }, product.ProductTags);
             Assert.Equal(new[] { ("front.png", "image/png"), ("side.jpg", "image/jpeg") }, product.MediaInfos!.OrderBy(m => m.SortOrder).Select(m => (m.MediaInfo, m.ContentType)));
             Assert.Equal(new[] { "60cm", "white" }, product.Specifications!.Select(s => s.FieldValue).OrderBy(v => v));

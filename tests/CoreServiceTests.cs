@@ -124,18 +124,18 @@ namespace CYRAREL.ADV.Tests
         public void EstimatesAreListedWithTheirGroupAndTheirStatusIsUpdated()
         {
             long group = Catalogue.PostCategoryGroup(new CategoryGroupRequest { Name = "Kitchens", Logo = @"groups\kitchen.png", Categories = new() }).Data;
-            foreach (var user in new[] { "ann@site.test", "bob@site.test" })
+            foreach (var (user, price) in new[] { ("ann@site.test", 3500.75m), ("bob@site.test", 250m) })
             {
-                Site.Estimates(new EstimateRequest { UserId = user, PlanName = "Basic", PlanPrice = 100m, CategoryGroupId = group, Question1Document = @"docs\plan.pdf", Question2Document = "docs/photo.jpg" });
+                Site.Estimates(new EstimateRequest { UserId = user, PlanName = "Basic", PlanPrice = price, CategoryGroupId = group, Question1Document = @"docs\plan.pdf", Question2Document = "docs/photo.jpg" });
             }
 
             var all = Core.GetEstimates().Data!;
             var ann = Assert.Single(Core.GetCustomerEstimates("ann@site.test").Data!);
             var update = Core.UpdateEstimateStatus(ann.Id, "1");
 
-            Assert.Equal(new[] { "ann@site.test", "bob@site.test" }, all.Select(e => e.UserId).OrderBy(u => u));
+            Assert.Equal(new[] { ("ann@site.test", 3500.75m), ("bob@site.test", 250m) }, all.Select(e => (e.UserId!, e.PlanPrice)).OrderBy(e => e.Item1));
             Assert.All(all, e => Assert.Equal(("Kitchens", "/wwwroot/groups/kitchen.png"), (e.CategoryGroupName, e.CategoryGroupRelativeUrl)));
-            Assert.Equal(("/wwwroot/docs/plan.pdf", "/wwwroot/docs/photo.jpg", 100m), (ann.Question1Document, ann.Question2Document, ann.PlanPrice));
+            Assert.Equal(("/wwwroot/docs/plan.pdf", "/wwwroot/docs/photo.jpg", 3500.75m), (ann.Question1Document, ann.Question2Document, ann.PlanPrice));
             Assert.True(update.Data);
             Assert.Equal("Approved", Core.GetCustomerEstimates("ann@site.test").Data![0].EstimateStatus);
             Assert.Null(Core.GetCustomerEstimates("bob@site.test").Data![0].EstimateStatus);

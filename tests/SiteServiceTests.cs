@@ -71,7 +71,7 @@ namespace CYRAREL.ADV.Tests
         public void EstimatesAreSavedWithAPlanAndListedForTheirCustomer()
         {
             long group = Catalogue.PostCategoryGroup(new CategoryGroupRequest { Name = "Kitchens", Logo = "groups/kitchen.png", Categories = new() }).Data;
-            var saved = Site.Estimates(new EstimateRequest { UserId = Email, PlanName = "Basic", PlanPrice = 100m, CategoryGroupId = group, Question1 = "Size?" });
+            var saved = Site.Estimates(new EstimateRequest { UserId = Email, PlanName = "Basic", PlanPrice = 3500.75m, CategoryGroupId = group, Question1 = "Size?" });
             Site.Estimates(new EstimateRequest { UserId = Email, PlanName = "Premium", PlanPrice = 250m, CategoryGroupId = group });
             Site.Estimates(new EstimateRequest { UserId = "bob@site.test", PlanName = "Basic", PlanPrice = 100m, CategoryGroupId = group });
             var noPrice = Site.Estimates(new EstimateRequest { UserId = Email, PlanName = "Free", CategoryGroupId = group });
@@ -81,7 +81,7 @@ namespace CYRAREL.ADV.Tests
 
             Assert.True(saved.Data);
             Assert.Equal((HttpStatusCode.NotFound, false, false), (noPrice.StatusCode, noPrice.Data, noPlan.Data));
-            Assert.Equal(new[] { "Premium", "Basic" }, own.Select(e => e.PlanName));
+            Assert.Equal(new[] { ("Premium", 250m), ("Basic", 3500.75m) }, own.Select(e => (e.PlanName, e.PlanPrice)));
             Assert.Equal(("Kitchens", "/wwwroot/groups/kitchen.png", "Size?"), (own[1].CategoryGroupName, own[1].CategoryGroupRelativeUrl, own[1].Question1));
         }
 
