@@ -1,4 +1,5 @@
 using System.Net;
+using Dapper;
 using CYRAREL.ADV.Core.Repository.Repositories;
 using CYRAREL.ADV.Infrastructure.Models.Custom.Requests;
 using CYRAREL.ADV.Infrastructure.Models.Database;
@@ -12,7 +13,7 @@ namespace CYRAREL.ADV.Tests
         {
             using (var unitOfWork = new UnitOfWork(Connection))
             {
-                unitOfWork.UsersRepository.Add(new Users { LoginId = "staff@clinic.test", Name = "Sam", RoleId = 3, PasswordSalt = "salt-1", Password = Utility.Encrypt("salt-1", "secret") });
+                unitOfWork.UsersRepository.Add(new Users { LoginId = "staff@clinic.test", Name = "Sam", RoleId = 3, PasswordSalt = "salt-1", Password = Utility.HashPassword("salt-1", "secret") });
             }
         }
 
@@ -22,7 +23,7 @@ namespace CYRAREL.ADV.Tests
         }
 
         [Fact]
-        public void SignInChecksTheDecryptedPassword()
+        public void SignInChecksTheHashedPassword()
         {
             var signedIn = Administration.SignIn(new SignInRequest { LoginId = "staff@clinic.test", Password = "secret" });
 
@@ -64,6 +65,10 @@ namespace CYRAREL.ADV.Tests
             Assert.Equal((HttpStatusCode.OK, true), (reset.StatusCode, reset.Data));
             Assert.Equal("Signed in successfully.", SignInMessage("staff@clinic.test", "new-secret"));
             Assert.Equal("The password is not correct.", SignInMessage("staff@clinic.test", "secret"));
+            var reused = Administration.ForgotPassword(new ForgotPasswordRequest { LoginId = "staff@clinic.test", PasswordResetKey = "salt-1", Password = "hacked" });
+            Assert.Equal((HttpStatusCode.NotFound, "Signed in successfully."), (reused.StatusCode, SignInMessage("staff@clinic.test", "new-secret")));
+            var user = Connection.QuerySingle<Users>("SELECT * FROM Users");
+            Assert.Equal(Utility.HashPassword(user.PasswordSalt!, "new-secret"), user.Password);
         }
 
         [Fact]

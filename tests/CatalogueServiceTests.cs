@@ -61,6 +61,8 @@ namespace CYRAREL.ADV.Tests
             Assert.Equal(new[] { "PAINT" }, all.Data![0].Fields!.Select(f => f.Label));
             Assert.Equal(new[] { "depth", "length" }, one.Data!.Fields!.Select(f => f.Name).OrderBy(n => n));
             Assert.Equal((sizes, "Dimensions", 2), (one.Data.Id, one.Data.Name, one.Data.SortOrder));
+            var bare = Catalogue.PostFieldSet(new FieldSetRequest { Name = "Bare" });
+            Assert.Equal((HttpStatusCode.OK, "Bare"), (bare.StatusCode, Catalogue.GetFieldSets(bare.Data).Data!.Name));
         }
 
         [Fact]
@@ -72,7 +74,7 @@ namespace CYRAREL.ADV.Tests
                 Options = new List<VariantOptionRequest>
                 {
                     new VariantOptionRequest { Name = "Wood", Options = "oak|pine", OptionImages = "oak.png|pine.png", SortOrder = 1 },
-                    new VariantOptionRequest { Name = "Metal", Options = "steel", OptionImages = "steel.png", SortOrder = 2 }
+                    new VariantOptionRequest { Name = "Metal", Options = "steel", SortOrder = 2 }
                 }
             });
 
@@ -82,6 +84,8 @@ namespace CYRAREL.ADV.Tests
             Assert.Equal(new[] { "oak", "pine" }, variant.Options!.Single(o => o.Name == "Wood").Options);
             Assert.Equal(new[] { "oak.png", "pine.png" }, variant.Options!.Single(o => o.Name == "Wood").OptionImages);
             Assert.Equal(new[] { "steel" }, variant.Options!.Single(o => o.Name == "Metal").Options);
+            Assert.Null(variant.Options!.Single(o => o.Name == "Metal").OptionImages);
+            Assert.Equal(HttpStatusCode.OK, Catalogue.PostVariants(new VariantRequest { Name = "Plain" }).StatusCode);
         }
 
         [Fact]
@@ -108,6 +112,7 @@ namespace CYRAREL.ADV.Tests
             Assert.Equal(new[] { "Colours", "Sizes" }, fieldSets.Data!.Select(f => f.Name).OrderBy(n => n));
             Assert.Equal(new[] { "height", "width" }, fieldSets.Data!.Single(f => f.Id == sizes).Fields!.Select(f => f.Name).OrderBy(n => n));
             Assert.Empty(Catalogue.GetCategoryFieldSets(other).Data!);
+            Assert.Equal(HttpStatusCode.OK, Catalogue.PostCategoryFieldSet(new CategoryFieldsetRequest { Name = "Empty", CategoryId = other }).StatusCode);
         }
 
         [Fact]
@@ -132,6 +137,7 @@ namespace CYRAREL.ADV.Tests
             Assert.Equal("/wwwroot/CATEGORY_IMAGES/Kitchens.png", group.Categories![1].RelativeUrl);
             Assert.Empty(group.Categories![0].FieldSets!);
             Assert.Equal("Sizes", Assert.Single(group.Categories![1].FieldSets!).Name);
+            Assert.Equal(HttpStatusCode.OK, Catalogue.PostCategoryGroup(new CategoryGroupRequest { Name = "Empty" }).StatusCode);
         }
 
         [Fact]
@@ -150,6 +156,7 @@ namespace CYRAREL.ADV.Tests
             Assert.Equal((saved.Data, "Kitchens", "Kitchen finishes", kitchens), (variant.Id, variant.Category, variant.Name, variant.CategoryId));
             Assert.Equal(new long[] { 7, 8 }, variant.Options!.OrderBy(o => o.SortOrder).Select(o => o.VariantId));
             Assert.All(variant.Options!, o => Assert.Equal(saved.Data, o.CategoryVariantId));
+            Assert.Equal(HttpStatusCode.OK, Catalogue.PostCategoryVariants(new CategoryVariantRequest { Name = "None", CategoryId = kitchens }).StatusCode);
         }
 
         private Response<long> Product(string name, long categoryId, decimal salesPrice = 12.5m)
@@ -182,6 +189,8 @@ namespace CYRAREL.ADV.Tests
             Assert.Equal(new[] { ("front.png", "image/png"), ("side.jpg", "image/jpeg") }, product.MediaInfos!.OrderBy(m => m.SortOrder).Select(m => (m.MediaInfo, m.ContentType)));
             Assert.Equal(new[] { "60cm", "white" }, product.Specifications!.Select(s => s.FieldValue).OrderBy(v => v));
             Assert.Equal(new long[] { 40, 41 }, product.RelatedProducts!.Select(r => r.RelatedProductId).OrderBy(id => id));
+            Catalogue.PostProducts(new ProductRequest { Name = "Plug", CategoryId = kitchens });
+            Assert.Null(Catalogue.GetProducts().Data!.Single(p => p.Name == "Plug").ProductTags);
         }
 
         [Fact]

@@ -1,6 +1,8 @@
 using System.Net;
+using Dapper;
 using CYRAREL.ADV.Core.Common;
 using CYRAREL.ADV.Infrastructure.Models.Custom.Requests;
+using CYRAREL.ADV.Infrastructure.Models.Database;
 using Microsoft.Data.Sqlite;
 using Xunit;
 
@@ -91,6 +93,10 @@ namespace CYRAREL.ADV.Tests
             Assert.Null(annOnes.Single(a => a.Status == "Cancelled").PhysicianName);
             Assert.Equal(new[] { ann, bob }, doctorOnes.Select(a => a.PatientId).OrderBy(id => id));
             Assert.Throws<ArgumentException>(() => Core.CreateOrUpdateAppointment(new AppointmentRequest { PatientId = ann, Status = "Late" }));
+            var created = doctorOnes.Single(a => a.PatientId == bob);
+            Core.CreateOrUpdateAppointment(new AppointmentRequest { Id = created.Id, PatientId = bob, PhysicianId = doctor, Status = "Scheduled", AppointmentTime = created.AppointmentAt });
+            var updated = Assert.Single(Core.GetAppointments(bob, 0).Data!);
+            Assert.Equal(("Scheduled", "TODO", created.CreatedOn, "SYSTEM"), (updated.Status, updated.CreatedBy, updated.CreatedOn, updated.ModifiedBy));
         }
 
         [Fact]
@@ -105,6 +111,11 @@ namespace CYRAREL.ADV.Tests
             Assert.Equal(new[] { "tips", "kitchens" }, posts[0].TagsList);
             Assert.Equal("/wwwroot/CATEGORY_IMAGES/a.jpg", posts[0].BackgroundImageRelativeUrl);
             Assert.True(posts[0].IsPublished && posts[0].Status);
+            var second = Connection.QuerySingle<BlogPosts>("SELECT * FROM BlogPosts WHERE Title = 'Second'");
+            Core.CreateOrUpdateBlogPost(new BlogPostRequest { Id = second.Id, Title = "Second", SortOrder = 2, Status = true });
+            Assert.Null(Core.GetBlogPosts("/unused").Data![1].TagsList);
+            var updated = Connection.QuerySingle<BlogPosts>("SELECT * FROM BlogPosts WHERE Title = 'Second'");
+            Assert.Equal(("TODO", second.CreatedOn, "SYSTEM"), (updated.CreatedBy, updated.CreatedOn, updated.ModifiedBy));
         }
 
         [Fact]
@@ -139,6 +150,10 @@ namespace CYRAREL.ADV.Tests
             Assert.True(update.Data);
             Assert.Equal("Approved", Core.GetCustomerEstimates("ann@site.test").Data![0].EstimateStatus);
             Assert.Null(Core.GetCustomerEstimates("bob@site.test").Data![0].EstimateStatus);
+            long bare = Catalogue.PostCategoryGroup(new CategoryGroupRequest { Name = "Baths" }).Data;
+            Site.Estimates(new EstimateRequest { UserId = "cy@site.test", PlanName = "Basic", PlanPrice = 1m, CategoryGroupId = bare });
+            var cy = Assert.Single(Core.GetCustomerEstimates("cy@site.test").Data!);
+            Assert.All(new[] { cy.CategoryGroupRelativeUrl, cy.Question1Document, cy.Question2Document, Core.GetEstimates().Data![0].CategoryGroupRelativeUrl, Site.Estimates("cy@site.test").Data![0].CategoryGroupRelativeUrl }, Assert.Null);
         }
     }
 }

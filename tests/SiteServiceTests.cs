@@ -26,6 +26,9 @@ namespace CYRAREL.ADV.Tests
             Assert.Equal(HttpStatusCode.OK, signedUp.StatusCode);
             Assert.Equal(("bob@site.test", "Bob Ray", "CUSTOMER", "York"), (signedUp.Data!.LoginId, signedUp.Data.Name, signedUp.Data.Type, signedUp.Data.City));
             Assert.Equal(new[] { "ann@site.test", "bob@site.test" }, Core.GetCustomers().Data!.Select(c => c.EmailAddress).OrderBy(e => e));
+            var bob = Core.GetCustomers().Data!.Single(c => c.EmailAddress == "bob@site.test");
+            Assert.NotEqual("pw", bob.PasswordSalt);
+            Assert.Equal(Utility.HashPassword(bob.PasswordSalt!, "pw"), bob.Password);
             var again = Assert.Throws<Exception>(() => Site.SignUp(new CustomerSignupRequest { EmailAddress = Email, Password = "x" }));
             Assert.Contains(Email, again.Message);
         }
@@ -101,7 +104,8 @@ namespace CYRAREL.ADV.Tests
                 Assert.False(unknown.Data);
                 string message = Assert.Single(mail.Messages());
                 Assert.Contains("To: " + Email, message);
-                Assert.Contains("http://localhost:4200/update-password?loginId=ann@site.test&key=pw-1", message);
+                Assert.Contains("http://localhost:4200/update-password?loginId=ann@site.test&key=" + Core.GetCustomers().Data![0].PasswordSalt, message);
+                Assert.DoesNotContain("pw-1", message);
                 Assert.Contains("Dear Ann Lee,", message);
             }
         }

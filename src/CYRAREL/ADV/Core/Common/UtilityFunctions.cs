@@ -16,33 +16,11 @@ namespace CYRAREL.ADV.Core.Common
         }
 
         /// <summary>
-        /// AES with a key derived from the salt. The random IV is stored in front of the cipher
-        /// text, and the whole is returned as Base64.
+        /// One-way PBKDF2 (SHA-256) hash of the password with the salt, returned as Base64.
         /// </summary>
-        public string Encrypt(string salt, string text)
+        public string HashPassword(string salt, string password)
         {
-            using (Aes aes = CreateAes(salt))
-            {
-                byte[] cipher = aes.EncryptCbc(Encoding.UTF8.GetBytes(text), aes.IV);
-                return Convert.ToBase64String(aes.IV.Concat(cipher).ToArray());
-            }
-        }
-
-        public string Decrypt(string salt, string cipherText)
-        {
-            byte[] data = Convert.FromBase64String(cipherText);
-            using (Aes aes = CreateAes(salt))
-            {
-                int ivLength = aes.BlockSize / 8;
-                return Encoding.UTF8.GetString(aes.DecryptCbc(data.AsSpan(ivLength), data.AsSpan(0, ivLength)));
-            }
-        }
-
-        private static Aes CreateAes(string salt)
-        {
-            Aes aes = Aes.Create();
-            aes.Key = SHA256.HashData(Encoding.UTF8.GetBytes(salt));
-            return aes;
+            return Convert.ToBase64String(Rfc2898DeriveBytes.Pbkdf2(password, Encoding.UTF8.GetBytes(salt), 100000, HashAlgorithmName.SHA256, 32));
         }
 
         /// <summary>

@@ -2,8 +2,7 @@ namespace CYRAREL.ADV.Infrastructure.Interfaces
 {
     public interface IUtilityFunctions
     {
-        string Encrypt(string salt, string text);
-        string Decrypt(string salt, string cipherText);
+        string HashPassword(string salt, string password);
         bool SendEmail(string to, string subject, string body, string fromName, string fromEmail);
     }
 }

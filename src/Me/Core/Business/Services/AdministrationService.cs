@@ -1,5 +1,6 @@
 using System.Data;
 using System.Net;
+using System.Security.Cryptography;
 using Dapper;
 using Microsoft.Extensions.Configuration;
 using CYRAREL.ADV.Core.Repository.Repositories;
@@ -67,9 +68,10 @@ namespace Me.Core.Business.Services
             var user = GetUser(request.LoginId);
             if (user != null && user.PasswordSalt == request.PasswordResetKey)
             {
-                user.Password = _utilityFunctions.Encrypt(user.PasswordSalt, request.Password);
-                user.CreatedBy = request.LoginId;
-                user.CreatedOn = DateTime.Now;
+                user.PasswordSalt = RandomNumberGenerator.GetHexString(32);
+                user.Password = _utilityFunctions.HashPassword(user.PasswordSalt, request.Password);
+                user.ModifiedBy = request.LoginId;
+                user.ModifiedOn = DateTime.Now;
                 using (IUnitOfWork unitOfWork = new UnitOfWork(_connection))
                 {
                     unitOfWork.UsersRepository.Update(user);
@@ -92,7 +94,7 @@ namespace Me.Core.Business.Services
                 user = GetUser(request.LoginId);
                 if (user != null)
                 {
-                    if (_utilityFunctions.Decrypt(user.PasswordSalt, user.Password) == request.Password)
+                    if (_utilityFunctions.HashPassword(user.PasswordSalt, request.Password) == user.Password)
                     {
                         response.Data = new UserInfoResponse()
                         {
@@ -186,8 +188,8 @@ namespace Me.Core.Business.Services
                         unitOfWork.RolesRepository.Update(role);
                     }
                 }
-                response.Data = true;
-                response.StatusCode = HttpStatusCode.OK;
+                response.Data = role != null;
+                response.StatusCode = role != null ? HttpStatusCode.OK : HttpStatusCode.NotFound;
             }
             return response;
         }

@@ -259,10 +259,8 @@ namespace Me.Core.Business.Services
                         program.PhysicianId = request.PhysicianId;
                         program.Status = request.Status;
                         program.AppointmentAt = request.AppointmentTime;
-                        program.CreatedBy = "SYSTEM";
                         program.ModifiedBy = "SYSTEM";
                         program.ModifiedOn = DateTime.Now;
-                        program.CreatedOn = DateTime.Now;
                         program.Instructions = request.Instructions;
 
                         unitOfWork.AppointmentsRepository.Update(program);
@@ -399,10 +397,8 @@ namespace Me.Core.Business.Services
                         program.SortOrder = request.SortOrder;
                         program.BackgroundImage = request.BackgroundImage;
                         program.PostDate = request.PostDate;
-                        program.CreatedBy = "SYSTEM";
                         program.ModifiedBy = "SYSTEM";
                         program.ModifiedOn = DateTime.Now;
-                        program.CreatedOn = DateTime.Now;
 
                         unitOfWork.BlogPostsRepository.Update(program);
                     }
@@ -456,7 +452,7 @@ namespace Me.Core.Business.Services
                     Status = o.Status,
                     Tags = o.Tags,
                     Title = o.Title,
-                    TagsList = o.Tags.Split('|').ToList(),
+                    TagsList = o.Tags?.Split('|').ToList(),
                     SortOrder = o.SortOrder,
                     BackgroundImage = o.BackgroundImage,
                     PostDate = o.PostDate,
@@ -494,7 +490,7 @@ namespace Me.Core.Business.Services
                 {
                     // Stored Logo paths may use backslashes. For example, "groups\a.png" becomes
                     // "/wwwroot/groups/a.png".
-                    item.CategoryGroupRelativeUrl = "/wwwroot/" + item.CategoryGroupRelativeUrl.Replace('\\', '/');
+                    item.CategoryGroupRelativeUrl = item.CategoryGroupRelativeUrl == null ? null : "/wwwroot/" + item.CategoryGroupRelativeUrl.Replace('\\', '/');
                 }
                 result.Data = list;
                 result.StatusCode = HttpStatusCode.OK;
@@ -513,11 +509,11 @@ namespace Me.Core.Business.Services
                 list = unitOfWork.GetCustomList<EstimateResponse>(new CommandDefinition(sql, new { UserId = userId }, cancellationToken: default(CancellationToken), flags: CommandFlags.NoCache)).ToList();
                 foreach (var item in list)
                 {
-                    // The same prefixing is applied to both question documents. Each of them and
-                    // the logo must be non-null for every returned row.
-                    item.CategoryGroupRelativeUrl = "/wwwroot/" + item.CategoryGroupRelativeUrl.Replace('\\', '/');
-                    item.Question1Document = "/wwwroot/" + item.Question1Document.Replace('\\', '/');
-                    item.Question2Document = "/wwwroot/" + item.Question2Document.Replace('\\', '/');
+                    // The same prefixing is applied to both question documents. A missing document
+                    // or logo stays null.
+                    item.CategoryGroupRelativeUrl = item.CategoryGroupRelativeUrl == null ? null : "/wwwroot/" + item.CategoryGroupRelativeUrl.Replace('\\', '/');
+                    item.Question1Document = item.Question1Document == null ? null : "/wwwroot/" + item.Question1Document.Replace('\\', '/');
+                    item.Question2Document = item.Question2Document == null ? null : "/wwwroot/" + item.Question2Document.Replace('\\', '/');
                 }
                 result.Data = list;
                 result.StatusCode = HttpStatusCode.OK;

@@ -399,8 +399,9 @@ namespace CYRAREL.ADV.Core.Business.Services
 
                         request.Id = unitOfWork.FieldSetRepository.Add(fieldSets);
 
-                        // Fields are inserted only when the insert returned a positive id.
-                        if (request.Id > 0)
+                        // Fields are inserted only when the insert returned a positive id and the
+                        // request lists fields.
+                        if (request.Id > 0 && request.Fields != null)
                         {
                             foreach (var field in request.Fields)
                             {
@@ -478,8 +479,8 @@ namespace CYRAREL.ADV.Core.Business.Services
                         variant.Options = unitOfWork.VariantOptionsRepository.GetAll(new CommandDefinition(sql)).Select(o => new VariantOptionResponse
                         {
                             Name = o.Name,
-                            Options = o.Options.Split('|'),
-                            OptionImages = o.OptionImages.Split('|'),
+                            Options = o.Options?.Split('|'),
+                            OptionImages = o.OptionImages?.Split('|'),
                             SortOrder = o.SortOrder
                         }).ToList();
                     }
@@ -555,7 +556,7 @@ namespace CYRAREL.ADV.Core.Business.Services
                         variants.Name = request.Name;
                         request.Id = unitOfWork.VariantRepository.Add(variants);
 
-                        if (request.Id > 0)
+                        if (request.Id > 0 && request.Options != null)
                         {
                             foreach (var opt in request.Options)
                             {
@@ -648,7 +649,7 @@ namespace CYRAREL.ADV.Core.Business.Services
 
                         request.Id = unitOfWork.CategoryFieldSetRepository.Add(category);
 
-                        if (request.Id > 0)
+                        if (request.Id > 0 && request.FieldSets != null)
                         {
                             foreach (var fieldset in request.FieldSets)
                             {
@@ -866,7 +867,7 @@ namespace CYRAREL.ADV.Core.Business.Services
 
                         request.Id = unitOfWork.CategoryGroupRepository.Add(category);
 
-                        if (request.Id > 0)
+                        if (request.Id > 0 && request.Categories != null)
                         {
                             foreach (var catGroup in request.Categories)
                             {
@@ -1022,7 +1023,7 @@ namespace CYRAREL.ADV.Core.Business.Services
 
                         request.Id = unitOfWork.CategoryVariantRepository.Add(category);
 
-                        if (request.Id > 0)
+                        if (request.Id > 0 && request.Options != null)
                         {
                             foreach (var option in request.Options)
                             {
@@ -1362,9 +1363,9 @@ namespace CYRAREL.ADV.Core.Business.Services
                             Status = o.Status
                         }).ToList();
 
-                        // For example, "new|sale" becomes ["new", "sale"]. A null Tags value
-                        // throws, and the whole list call then returns NotFound.
-                        p.ProductTags = p.Tags.Split('|').ToList();
+                        // For example, "new|sale" becomes ["new", "sale"]. A null Tags value gives
+                        // null ProductTags.
+                        p.ProductTags = p.Tags?.Split('|').ToList();
                     }
 
                     response.Data = list;

@@ -8,6 +8,7 @@ using CYRAREL.ADV.Infrastructure.Models.Database;
 using Microsoft.Extensions.Configuration;
 using System.Data;
 using System.Net;
+using System.Security.Cryptography;
 
 namespace CYRAREL.ADV.Core.Business.Services
 {
@@ -106,7 +107,7 @@ namespace CYRAREL.ADV.Core.Business.Services
                 data = _unitOfWork.GetCustomList<EstimateResponse>(sqlQuery).ToList();
                 foreach (var item in data)
                 {
-                    item.CategoryGroupRelativeUrl = @"/wwwroot/" + item.CategoryGroupRelativeUrl.Replace('\\', '/');
+                    item.CategoryGroupRelativeUrl = item.CategoryGroupRelativeUrl == null ? null : @"/wwwroot/" + item.CategoryGroupRelativeUrl.Replace('\\', '/');
                 }
 
                 response.Data = data;
@@ -191,7 +192,7 @@ namespace CYRAREL.ADV.Core.Business.Services
                 customerInfo = GetCustomer(request.LoginId);
                 if (customerInfo != null && customerInfo.Status)
                 {
-                    if (customerInfo.Password == request.Password)
+                    if (customerInfo.Password == _utilityFunctions.HashPassword(customerInfo.PasswordSalt, request.Password))
                     {
                         response.Data = new CustomerInfoResponse
                         {
@@ -239,13 +240,14 @@ namespace CYRAREL.ADV.Core.Business.Services
                 dbRecord = _unitOfWork.CustomersRepository.Get(new CommandDefinition(sqlQuery, new { EmailAddress = request.EmailAddress }));
                 if (dbRecord == null)
                 {
+                    string passwordSalt = RandomNumberGenerator.GetHexString(32);
                     dbRecord = new Customers
                     {
                         FirstName = request.FirstName,
                         LastName = request.LastName,
                         PhoneNumber = request.PhoneNumber,
-                        Password = request.Password,
-                        PasswordSalt = request.Password,
+                        Password = _utilityFunctions.HashPassword(passwordSalt, request.Password),
+                        PasswordSalt = passwordSalt,
                         EmailAddress = request.EmailAddress,
                         BirthDate = request.BirthDate,
                         Landmark = request.Landmark,
@@ -302,7 +304,7 @@ namespace CYRAREL.ADV.Core.Business.Services
                 dbRecord = _unitOfWork.CustomersRepository.Get(new CommandDefinition(sqlQuery, new { EmailAddress = loginId }));
                 if (dbRecord != null)
                 {
-                    dbRecord.Password = password;
+                    dbRecord.Password = _utilityFunctions.HashPassword(passwordSalt, password);
                     dbRecord.PasswordSalt = passwordSalt;
                     dbRecord.ModifiedBy = "TODO";
                     dbRecord.ModifiedOn = DateTime.Now;
@@ -351,8 +353,6 @@ namespace CYRAREL.ADV.Core.Business.Services
                     dbRecord.City = request.City;
                     dbRecord.State = request.State;
                     dbRecord.PostalCode = request.PostalCode;
-                    dbRecord.CreatedBy = "TODO";
-                    dbRecord.CreatedOn = DateTime.Now;
                     dbRecord.ModifiedBy = "TODO";
                     dbRecord.ModifiedOn = DateTime.Now;
 
