@@ -35,7 +35,7 @@ namespace Me.Core.Business.Services
             var result = new Response<long>() { Data = 0, StatusCode = HttpStatusCode.NotFound };
             // Each call creates its own unit of work over the shared injected connection, and
             // disposes it before returning.
-            using (IUnitOfWork unitOfWork = (IUnitOfWork)new UnitOfWork(_connection))
+            using (IUnitOfWork unitOfWork = new UnitOfWork(_connection))
             {
                 Contacts contact = null;
 
@@ -46,7 +46,7 @@ namespace Me.Core.Business.Services
                     var sql = "SELECT * FROM Contacts WHERE Id=" + request.Id.ToString();
                     // NoCache keeps Dapper from caching this command. Every id produces different
                     // SQL text, so caching would add one entry per id.
-                    contact = unitOfWork.ContactsRepository.Get(new CommandDefinition(sql, cancellationToken: default(CancellationToken), flags: CommandFlags.NoCache));
+                    contact = unitOfWork.ContactsRepository.Get(new CommandDefinition(sql, flags: CommandFlags.NoCache));
 
                     if (contact is not null)
                     {
@@ -107,9 +107,9 @@ namespace Me.Core.Business.Services
         public Response<bool> CreateOrUpdateLibrary(LibraryRequest request)
         {
             var result = new Response<bool>() { Data = false, StatusCode = HttpStatusCode.NotFound };
-            using (IUnitOfWork unitOfWork = (IUnitOfWork)new UnitOfWork(_connection))
+            using (IUnitOfWork unitOfWork = new UnitOfWork(_connection))
             {
-                Libraries program = null;
+                Libraries library = null;
                 // Throws when request.Library doesn't name a LibraryTypes member. The name stored
                 // in Entity is the key that both GetLibraries overloads filter on.
                 var libraryType = (LibraryTypes)Enum.Parse(typeof(LibraryTypes), request.Library.ToString());
@@ -117,27 +117,27 @@ namespace Me.Core.Business.Services
                 if (request.Id > 0)
                 {
                     var sql = "SELECT * FROM Libraries WHERE Id=" + request.Id.ToString();
-                    program = unitOfWork.LibraryRepository.Get(new CommandDefinition(sql, cancellationToken: default(CancellationToken), flags: CommandFlags.NoCache));
+                    library = unitOfWork.LibraryRepository.Get(new CommandDefinition(sql, flags: CommandFlags.NoCache));
 
-                    if (program is not null)
+                    if (library is not null)
                     {
-                        program.Name = request.Name;
-                        program.Status = request.Status;
-                        program.Logo = request.Logo;
-                        program.Type = request.Type;
-                        program.Email = request.Email;
-                        program.Phone = request.Phone;
-                        program.Level = request.Level;
-                        program.ParentId1 = request.ParentId1;
-                        program.ParentId2 = request.ParentId2;
-                        program.ParentId3 = request.ParentId3;
-                        program.ParentId4 = request.ParentId4;
-                        program.ParentId5 = request.ParentId5;
-                        program.Strength = request.Strength;
-                        program.ModifiedBy = "TODO";
-                        program.ModifiedOn = DateTime.Now;
+                        library.Name = request.Name;
+                        library.Status = request.Status;
+                        library.Logo = request.Logo;
+                        library.Type = request.Type;
+                        library.Email = request.Email;
+                        library.Phone = request.Phone;
+                        library.Level = request.Level;
+                        library.ParentId1 = request.ParentId1;
+                        library.ParentId2 = request.ParentId2;
+                        library.ParentId3 = request.ParentId3;
+                        library.ParentId4 = request.ParentId4;
+                        library.ParentId5 = request.ParentId5;
+                        library.Strength = request.Strength;
+                        library.ModifiedBy = "TODO";
+                        library.ModifiedOn = DateTime.Now;
 
-                        unitOfWork.LibraryRepository.Update(program);
+                        unitOfWork.LibraryRepository.Update(library);
                     }
 
                 }
@@ -145,7 +145,7 @@ namespace Me.Core.Business.Services
                 {
                     // New libraries always start active. Entity is set only on insert, so an
                     // update can't move a library to another type.
-                    program = new Libraries()
+                    library = new Libraries()
                     {
                         Status = true,
                         Entity = libraryType.ToString(),
@@ -168,7 +168,7 @@ namespace Me.Core.Business.Services
                     };
                     // The generated id isn't returned. Callers get only true, so they must reload
                     // the list to find the new library.
-                    unitOfWork.LibraryRepository.Add(program);
+                    unitOfWork.LibraryRepository.Add(library);
                 }
                 result.Data = true;
                 result.StatusCode = HttpStatusCode.OK;
@@ -179,10 +179,10 @@ namespace Me.Core.Business.Services
         public Response<IList<Contacts>> GetContacts(long entityId)
         {
             var result = new Response<IList<Contacts>>() { Data = null, StatusCode = HttpStatusCode.NotFound };
-            using (IUnitOfWork unitOfWork = (IUnitOfWork)new UnitOfWork(_connection))
+            using (IUnitOfWork unitOfWork = new UnitOfWork(_connection))
             {
                 var sql = "SELECT * FROM Contacts WHERE EntityId=" + entityId.ToString();
-                result.Data = unitOfWork.ContactsRepository.GetAll(new CommandDefinition(sql, cancellationToken: default(CancellationToken), flags: CommandFlags.NoCache)).ToList();
+                result.Data = unitOfWork.ContactsRepository.GetAll(new CommandDefinition(sql, flags: CommandFlags.NoCache)).ToList();
                 result.StatusCode = HttpStatusCode.OK;
             }
             return result;
@@ -191,7 +191,7 @@ namespace Me.Core.Business.Services
         public Response<IList<LibraryResponse>> GetLibraries(LibraryTypes libraryType)
         {
             var result = new Response<IList<LibraryResponse>>() { Data = null, StatusCode = HttpStatusCode.NotFound };
-            using (IUnitOfWork unitOfWork = (IUnitOfWork)new UnitOfWork(_connection))
+            using (IUnitOfWork unitOfWork = new UnitOfWork(_connection))
             {
                 // Each of the five parent ids is joined back to Libraries to fetch its name as
                 // Parent1..Parent5. LEFT joins keep rows whose parent id is empty or points at no
@@ -204,7 +204,7 @@ namespace Me.Core.Business.Services
                     + "LEFT OUTER JOIN Libraries lib4 ON libs.ParentId4 = lib4.Id "
                     + "LEFT OUTER JOIN Libraries lib5 ON libs.ParentId5 = lib5.Id "
                     + "WHERE libs.Entity='" + libraryType.ToString() + "'";
-                result.Data = unitOfWork.GetCustomList<LibraryResponse>(new CommandDefinition(sql, cancellationToken: default(CancellationToken), flags: CommandFlags.NoCache)).ToList();
+                result.Data = unitOfWork.GetCustomList<LibraryResponse>(new CommandDefinition(sql, flags: CommandFlags.NoCache)).ToList();
                 result.StatusCode = HttpStatusCode.OK;
             }
             return result;
@@ -213,12 +213,12 @@ namespace Me.Core.Business.Services
         public Response<IList<LibraryResponse>> GetLibraries(LibraryTypes libraryType, long parentId)
         {
             var result = new Response<IList<LibraryResponse>>() { Data = null, StatusCode = HttpStatusCode.NotFound };
-            using (IUnitOfWork unitOfWork = (IUnitOfWork)new UnitOfWork(_connection))
+            using (IUnitOfWork unitOfWork = new UnitOfWork(_connection))
             {
                 // Only ParentId1 is matched, so this returns direct children of parentId. The
                 // Parent1..Parent5 names aren't selected here, so they stay unset in the response.
                 var sql = "SELECT * FROM Libraries WHERE Entity='" + libraryType.ToString() + "' AND ParentId1 = " + parentId.ToString();
-                result.Data = unitOfWork.GetCustomList<LibraryResponse>(new CommandDefinition(sql, cancellationToken: default(CancellationToken), flags: CommandFlags.NoCache)).ToList();
+                result.Data = unitOfWork.GetCustomList<LibraryResponse>(new CommandDefinition(sql, flags: CommandFlags.NoCache)).ToList();
                 result.StatusCode = HttpStatusCode.OK;
             }
             return result;
@@ -227,11 +227,11 @@ namespace Me.Core.Business.Services
         public Response<IList<Menus>> GetMenus()
         {
             var result = new Response<IList<Menus>>() { Data = null, StatusCode = HttpStatusCode.NotFound };
-            using (IUnitOfWork unitOfWork = (IUnitOfWork)new UnitOfWork(_connection))
+            using (IUnitOfWork unitOfWork = new UnitOfWork(_connection))
             {
                 // Only menus with Status = 1 are returned.
                 var sql = "SELECT * FROM Menus WHERE Status=1";
-                result.Data = unitOfWork.MenuRepository.GetAll(new CommandDefinition(sql, cancellationToken: default(CancellationToken), flags: CommandFlags.NoCache)).ToList();
+                result.Data = unitOfWork.MenuRepository.GetAll(new CommandDefinition(sql, flags: CommandFlags.NoCache)).ToList();
                 result.StatusCode = HttpStatusCode.OK;
             }
             return result;
@@ -240,9 +240,9 @@ namespace Me.Core.Business.Services
         public Response<bool> CreateOrUpdateAppointment(AppointmentRequest request)
         {
             var result = new Response<bool>() { Data = false, StatusCode = HttpStatusCode.NotFound };
-            using (IUnitOfWork unitOfWork = (IUnitOfWork)new UnitOfWork(_connection))
+            using (IUnitOfWork unitOfWork = new UnitOfWork(_connection))
             {
-                Appointments program = null;
+                Appointments appointment = null;
                 // Enum.Parse is case-sensitive and throws on a name that isn't a defined
                 // AppointmentStatuses value, before any read or write. The parsed value is used
                 // only as that check, and Status is stored as the request's string.
@@ -251,25 +251,25 @@ namespace Me.Core.Business.Services
                 if (request.Id > 0)
                 {
                     var sql = "SELECT * FROM Appointments WHERE Id=" + request.Id.ToString();
-                    program = unitOfWork.AppointmentsRepository.Get(new CommandDefinition(sql, cancellationToken: default(CancellationToken), flags: CommandFlags.NoCache));
+                    appointment = unitOfWork.AppointmentsRepository.Get(new CommandDefinition(sql, flags: CommandFlags.NoCache));
 
-                    if (program is not null)
+                    if (appointment is not null)
                     {
-                        program.PatientId = request.PatientId;
-                        program.PhysicianId = request.PhysicianId;
-                        program.Status = request.Status;
-                        program.AppointmentAt = request.AppointmentTime;
-                        program.ModifiedBy = "SYSTEM";
-                        program.ModifiedOn = DateTime.Now;
-                        program.Instructions = request.Instructions;
+                        appointment.PatientId = request.PatientId;
+                        appointment.PhysicianId = request.PhysicianId;
+                        appointment.Status = request.Status;
+                        appointment.AppointmentAt = request.AppointmentTime;
+                        appointment.ModifiedBy = "SYSTEM";
+                        appointment.ModifiedOn = DateTime.Now;
+                        appointment.Instructions = request.Instructions;
 
-                        unitOfWork.AppointmentsRepository.Update(program);
+                        unitOfWork.AppointmentsRepository.Update(appointment);
                     }
 
                 }
                 else
                 {
-                    program = new Appointments()
+                    appointment = new Appointments()
                     {
                         Instructions = request.Instructions,
                         AppointmentAt = request.AppointmentTime,
@@ -281,7 +281,7 @@ namespace Me.Core.Business.Services
                         ModifiedBy = "TODO",
                         ModifiedOn = DateTime.Now,
                     };
-                    unitOfWork.AppointmentsRepository.Add(program);
+                    unitOfWork.AppointmentsRepository.Add(appointment);
                 }
                 result.Data = true;
                 result.StatusCode = HttpStatusCode.OK;
@@ -292,7 +292,7 @@ namespace Me.Core.Business.Services
         public Response<IList<AppointmentResponse>> GetAppointments(DateTime dtFrom, DateTime dtTo)
         {
             var result = new Response<IList<AppointmentResponse>>() { Data = null, StatusCode = HttpStatusCode.NotFound };
-            using (IUnitOfWork unitOfWork = (IUnitOfWork)new UnitOfWork(_connection))
+            using (IUnitOfWork unitOfWork = new UnitOfWork(_connection))
             {
 
                 // The LEFT joins keep appointments whose physician or patient contact is missing.
@@ -302,7 +302,7 @@ namespace Me.Core.Business.Services
                 // dropped and BETWEEN includes both whole end days. For example, from a day at
                 // 18:00 to the same day at 08:00 still returns every appointment on that day.
                 sql += " WHERE FORMAT(AppointmentAt, 'yyyy-MM-dd') BETWEEN '" + dtFrom.ToString("yyyy-MM-dd") + "' AND '" + dtTo.ToString("yyyy-MM-dd") + "'";
-                result.Data = unitOfWork.GetCustomList<AppointmentResponse>(new CommandDefinition(sql, cancellationToken: default(CancellationToken), flags: CommandFlags.NoCache)).ToList();
+                result.Data = unitOfWork.GetCustomList<AppointmentResponse>(new CommandDefinition(sql, flags: CommandFlags.NoCache)).ToList();
                 result.StatusCode = HttpStatusCode.OK;
             }
             return result;
@@ -310,7 +310,7 @@ namespace Me.Core.Business.Services
         public Response<IList<AppointmentResponse>> GetAppointments(long patientId, long physicianId)
         {
             var result = new Response<IList<AppointmentResponse>>() { Data = null, StatusCode = HttpStatusCode.NotFound };
-            using (IUnitOfWork unitOfWork = (IUnitOfWork)new UnitOfWork(_connection))
+            using (IUnitOfWork unitOfWork = new UnitOfWork(_connection))
             {
 
                 var sql = "SELECT app.*, physician.Name AS PhysicianName, patient.Name AS PatientName FROM Appointments as app LEFT OUTER JOIN Contacts AS physician ON app.PhysicianId = physician.Id LEFT OUTER JOIN Contacts patient ON app.PatientId = patient.Id";
@@ -324,7 +324,7 @@ namespace Me.Core.Business.Services
                 {
                     sql += " WHERE app.PhysicianId =" + physicianId.ToString();
                 }
-                result.Data = unitOfWork.GetCustomList<AppointmentResponse>(new CommandDefinition(sql, cancellationToken: default(CancellationToken), flags: CommandFlags.NoCache)).ToList();
+                result.Data = unitOfWork.GetCustomList<AppointmentResponse>(new CommandDefinition(sql, flags: CommandFlags.NoCache)).ToList();
                 result.StatusCode = HttpStatusCode.OK;
             }
             return result;
@@ -336,14 +336,14 @@ namespace Me.Core.Business.Services
             // An id of zero or less returns NotFound without opening a unit of work.
             if (id > 0)
             {
-                using (IUnitOfWork unitOfWork = (IUnitOfWork)new UnitOfWork(_connection))
+                using (IUnitOfWork unitOfWork = new UnitOfWork(_connection))
                 {
                     var sql = "SELECT * FROM Libraries WHERE Id=" + id.ToString();
-                    var program = unitOfWork.LibraryRepository.Get(new CommandDefinition(sql, cancellationToken: default(CancellationToken), flags: CommandFlags.NoCache));
+                    var library = unitOfWork.LibraryRepository.Get(new CommandDefinition(sql, flags: CommandFlags.NoCache));
                     // When no row has this id, the result stays false with NotFound.
-                    if (program is not null)
+                    if (library is not null)
                     {
-                        unitOfWork.LibraryRepository.Delete(program);
+                        unitOfWork.LibraryRepository.Delete(library);
                         result.Data = true;
                         result.StatusCode = HttpStatusCode.OK;
                     }
@@ -357,13 +357,13 @@ namespace Me.Core.Business.Services
             var result = new Response<bool>() { Data = false, StatusCode = HttpStatusCode.NotFound };
             if (id > 0)
             {
-                using (IUnitOfWork unitOfWork = (IUnitOfWork)new UnitOfWork(_connection))
+                using (IUnitOfWork unitOfWork = new UnitOfWork(_connection))
                 {
                     var sql = "SELECT * FROM Contacts WHERE Id=" + id.ToString();
-                    var program = unitOfWork.ContactsRepository.Get(new CommandDefinition(sql, cancellationToken: default(CancellationToken), flags: CommandFlags.NoCache));
-                    if (program is not null)
+                    var contact = unitOfWork.ContactsRepository.Get(new CommandDefinition(sql, flags: CommandFlags.NoCache));
+                    if (contact is not null)
                     {
-                        unitOfWork.ContactsRepository.Delete(program);
+                        unitOfWork.ContactsRepository.Delete(contact);
                         result.Data = true;
                         result.StatusCode = HttpStatusCode.OK;
                     }
@@ -375,39 +375,39 @@ namespace Me.Core.Business.Services
         public Response<bool> CreateOrUpdateBlogPost(BlogPostRequest request)
         {
             var result = new Response<bool>() { Data = false, StatusCode = HttpStatusCode.NotFound };
-            using (IUnitOfWork unitOfWork = (IUnitOfWork)new UnitOfWork(_connection))
+            using (IUnitOfWork unitOfWork = new UnitOfWork(_connection))
             {
-                BlogPosts program = null;
+                BlogPosts blogPost = null;
 
                 if (request.Id > 0)
                 {
                     var sql = "SELECT * FROM BlogPosts WHERE Id=" + request.Id.ToString();
-                    program = unitOfWork.BlogPostsRepository.Get(new CommandDefinition(sql, cancellationToken: default(CancellationToken), flags: CommandFlags.NoCache));
+                    blogPost = unitOfWork.BlogPostsRepository.Get(new CommandDefinition(sql, flags: CommandFlags.NoCache));
 
-                    if (program is not null)
+                    if (blogPost is not null)
                     {
-                        program.CategoryGroupId = request.CategoryGroupId;
-                        program.Title = request.Title;
-                        program.Status = request.Status;
-                        program.Author = request.Author;
-                        program.IsPublished = request.IsPublished;
-                        program.ContentDetail = request.ContentDetail;
-                        program.Link = request.Link;
-                        program.Tags = request.Tags;
-                        program.SortOrder = request.SortOrder;
-                        program.BackgroundImage = request.BackgroundImage;
-                        program.PostDate = request.PostDate;
-                        program.ModifiedBy = "SYSTEM";
-                        program.ModifiedOn = DateTime.Now;
+                        blogPost.CategoryGroupId = request.CategoryGroupId;
+                        blogPost.Title = request.Title;
+                        blogPost.Status = request.Status;
+                        blogPost.Author = request.Author;
+                        blogPost.IsPublished = request.IsPublished;
+                        blogPost.ContentDetail = request.ContentDetail;
+                        blogPost.Link = request.Link;
+                        blogPost.Tags = request.Tags;
+                        blogPost.SortOrder = request.SortOrder;
+                        blogPost.BackgroundImage = request.BackgroundImage;
+                        blogPost.PostDate = request.PostDate;
+                        blogPost.ModifiedBy = "SYSTEM";
+                        blogPost.ModifiedOn = DateTime.Now;
 
-                        unitOfWork.BlogPostsRepository.Update(program);
+                        unitOfWork.BlogPostsRepository.Update(blogPost);
                     }
 
                 }
                 else
                 {
                     // New posts always start active, whatever request.Status holds.
-                    program = new BlogPosts()
+                    blogPost = new BlogPosts()
                     {
                         Status = true,
                         Tags = request.Tags,
@@ -425,7 +425,7 @@ namespace Me.Core.Business.Services
                         PostDate = request.PostDate,
                         SortOrder = request.SortOrder,
                     };
-                    unitOfWork.BlogPostsRepository.Add(program);
+                    unitOfWork.BlogPostsRepository.Add(blogPost);
                 }
                 result.Data = true;
                 result.StatusCode = HttpStatusCode.OK;
@@ -436,12 +436,12 @@ namespace Me.Core.Business.Services
         public Response<IList<BlogPostResponse>> GetBlogPosts(string webRootPath)
         {
             var result = new Response<IList<BlogPostResponse>>() { Data = null, StatusCode = HttpStatusCode.NotFound };
-            using (IUnitOfWork unitOfWork = (IUnitOfWork)new UnitOfWork(_connection))
+            using (IUnitOfWork unitOfWork = new UnitOfWork(_connection))
             {
                 // SortOrder fixes the display order. Posts with equal SortOrder have no guaranteed
                 // order among themselves.
                 var sql = "SELECT * FROM BlogPosts ORDER BY SortOrder";
-                result.Data = unitOfWork.BlogPostsRepository.GetAll(new CommandDefinition(sql, cancellationToken: default(CancellationToken), flags: CommandFlags.NoCache)).ToList().Select(o => new BlogPostResponse()
+                result.Data = unitOfWork.BlogPostsRepository.GetAll(new CommandDefinition(sql, flags: CommandFlags.NoCache)).ToList().Select(o => new BlogPostResponse()
                 {
                     Id = o.Id,
                     Author = o.Author,
@@ -466,11 +466,11 @@ namespace Me.Core.Business.Services
         public Response<IList<Customers>> GetCustomers()
         {
             var result = new Response<IList<Customers>>() { Data = null, StatusCode = HttpStatusCode.NotFound };
-            using (IUnitOfWork unitOfWork = (IUnitOfWork)new UnitOfWork(_connection))
+            using (IUnitOfWork unitOfWork = new UnitOfWork(_connection))
             {
                 // Newest customers come first.
                 var sql = "SELECT * FROM Customers ORDER BY CreatedOn DESC";
-                result.Data = unitOfWork.CustomersRepository.GetAll(new CommandDefinition(sql, cancellationToken: default(CancellationToken), flags: CommandFlags.NoCache)).ToList();
+                result.Data = unitOfWork.CustomersRepository.GetAll(new CommandDefinition(sql, flags: CommandFlags.NoCache)).ToList();
                 result.StatusCode = HttpStatusCode.OK;
             }
             return result;
@@ -479,7 +479,7 @@ namespace Me.Core.Business.Services
         public Response<IList<EstimateResponse>> GetEstimates()
         {
             var result = new Response<IList<EstimateResponse>>() { Data = null, StatusCode = HttpStatusCode.NotFound };
-            using (IUnitOfWork unitOfWork = (IUnitOfWork)new UnitOfWork(_connection))
+            using (IUnitOfWork unitOfWork = new UnitOfWork(_connection))
             {
                 IList<EstimateResponse> list = new List<EstimateResponse>();
                 // The INNER JOIN drops estimates whose CategoryGroupId matches no category group,
@@ -501,12 +501,12 @@ namespace Me.Core.Business.Services
         public Response<IList<EstimateResponse>> GetCustomerEstimates(string userId)
         {
             var result = new Response<IList<EstimateResponse>>() { Data = null, StatusCode = HttpStatusCode.NotFound };
-            using (IUnitOfWork unitOfWork = (IUnitOfWork)new UnitOfWork(_connection))
+            using (IUnitOfWork unitOfWork = new UnitOfWork(_connection))
             {
                 IList<EstimateResponse> list = new List<EstimateResponse>();
                 var sql = "SELECT est.*, ctg.Name AS CategoryGroupName, ctg.Logo AS CategoryGroupRelativeUrl FROM Estimates est INNER JOIN CategoryGroups ctg ON est.CategoryGroupId = ctg.Id WHERE est.UserId=@UserId ORDER BY est.CreatedOn DESC";
                 // userId is passed as a parameter, so the string is not spliced into the SQL text.
-                list = unitOfWork.GetCustomList<EstimateResponse>(new CommandDefinition(sql, new { UserId = userId }, cancellationToken: default(CancellationToken), flags: CommandFlags.NoCache)).ToList();
+                list = unitOfWork.GetCustomList<EstimateResponse>(new CommandDefinition(sql, new { UserId = userId }, flags: CommandFlags.NoCache)).ToList();
                 foreach (var item in list)
                 {
                     // The same prefixing is applied to both question documents. A missing document
@@ -524,11 +524,11 @@ namespace Me.Core.Business.Services
         public Response<bool> UpdateEstimateStatus(long estimateId, string estimateStatus)
         {
             var result = new Response<bool>() { Data = false, StatusCode = HttpStatusCode.NotFound };
-            using (IUnitOfWork unitOfWork = (IUnitOfWork)new UnitOfWork(_connection))
+            using (IUnitOfWork unitOfWork = new UnitOfWork(_connection))
             {
                 Estimates estimate = null;
                 var sql = "SELECT * FROM Estimates WHERE Id=" + estimateId.ToString();
-                estimate = unitOfWork.EstimatesRepository.Get(new CommandDefinition(sql, cancellationToken: default(CancellationToken), flags: CommandFlags.NoCache));
+                estimate = unitOfWork.EstimatesRepository.Get(new CommandDefinition(sql, flags: CommandFlags.NoCache));
                 // Data is true and the status is OK whether or not an estimate with this id
                 // exists. Only a found row is changed.
                 if (estimate is not null)
