@@ -211,7 +211,7 @@ namespace Me.Core.Business.Services
                     unitOfWork.RolesRepository.Execute(new CommandDefinition(sql));
                     foreach (var rolePermission in request)
                     {
-                        var modal = new RolePermissions()
+                        var model = new RolePermissions()
                         {
                             RoleId = rolePermission.RoleId,
                             MenuId = rolePermission.MenuId,
@@ -225,7 +225,7 @@ namespace Me.Core.Business.Services
                             ModifiedBy = "TODO",
                             ModifiedOn = DateTime.Now
                         };
-                        unitOfWork.RolePermissionsRepository.Add(modal);
+                        unitOfWork.RolePermissionsRepository.Add(model);
                     }
                     response.Data = true;
                     response.StatusCode = HttpStatusCode.OK;

@@ -76,39 +76,39 @@ namespace CYRAREL.ADV.Core.Business.Services
             {
                 using (IUnitOfWork unitOfWork = new UnitOfWork(_connection))
                 {
-                    Categories Category = null;
+                    Categories category = null;
 
                     // If the Id is above 0 but no row has that Id, nothing is written. The method
                     // still returns that Id with OK.
                     if (request.Id > 0)
                     {
                         string sql = @"SELECT * FROM Categories WHERE Id=" + request.Id;
-                        Category = unitOfWork.CategoryRepository.Get(new CommandDefinition(sql));
-                        if (Category != null)
+                        category = unitOfWork.CategoryRepository.Get(new CommandDefinition(sql));
+                        if (category != null)
                         {
-                            Category.Name = request.Name;
-                            Category.Status = request.Status;
-                            Category.Description = request.Description;
+                            category.Name = request.Name;
+                            category.Status = request.Status;
+                            category.Description = request.Description;
                             // On update, every editable column is overwritten from the request,
                             // including null values, so a partial request blanks the fields it
                             // leaves out.
-                            Category.Icons = request.Icons;
-                            Category.CLevel = request.CLevel;
-                            Category.Logo = request.Logo;
-                            Category.Parent = request.Parent;
-                            Category.SortOrder = request.SortOrder;
-                            Category.IsHot = request.IsHot;
-                            Category.IsNew = request.IsNew;
-                            Category.IsPopular = request.IsPopular;
-                            Category.Url = request.Url;
-                            unitOfWork.CategoryRepository.Update(Category);
+                            category.Icons = request.Icons;
+                            category.CLevel = request.CLevel;
+                            category.Logo = request.Logo;
+                            category.Parent = request.Parent;
+                            category.SortOrder = request.SortOrder;
+                            category.IsHot = request.IsHot;
+                            category.IsNew = request.IsNew;
+                            category.IsPopular = request.IsPopular;
+                            category.Url = request.Url;
+                            unitOfWork.CategoryRepository.Update(category);
                         }
                     }
                     else
                     {
                         // New categories always start with Status true; request.Status is only
                         // honoured on update.
-                        Category = new Categories
+                        category = new Categories
                         {
                             Status = true,
                             Description = request.Description,
@@ -126,7 +126,7 @@ namespace CYRAREL.ADV.Core.Business.Services
 
                         // The new id is written back into request.Id, so the caller's request
                         // object is changed as a side effect.
-                        request.Id = unitOfWork.CategoryRepository.Add(Category);
+                        request.Id = unitOfWork.CategoryRepository.Add(category);
                     }
 
                     response.Data = request.Id;

@@ -37,7 +37,7 @@ namespace CYRAREL.ADV.Core.Business.Services
 
             if (!string.IsNullOrEmpty(request.PlanName) && request.PlanPrice > 0)
             {
-                using IUnitOfWork _unitOfWork = new Repository.Repositories.UnitOfWork(_connection);
+                using IUnitOfWork unitOfWork = new Repository.Repositories.UnitOfWork(_connection);
                 Estimates? dbRecord = null;
                 if (dbRecord == null)
                 {
@@ -72,7 +72,7 @@ namespace CYRAREL.ADV.Core.Business.Services
                         StreetAddress = request.StreetAddress
                     };
 
-                    _unitOfWork.EstimatesRepository.Add(dbRecord);
+                    unitOfWork.EstimatesRepository.Add(dbRecord);
                     response.Data = true;
                     response.StatusCode = HttpStatusCode.OK;
                 }
@@ -81,7 +81,7 @@ namespace CYRAREL.ADV.Core.Business.Services
                     dbRecord.EstimateStatus = request.EstimateStatus;
                     dbRecord.ModifiedBy = request.UserId;
                     dbRecord.ModifiedOn = DateTime.Now;
-                    _unitOfWork.EstimatesRepository.Update(dbRecord);
+                    unitOfWork.EstimatesRepository.Update(dbRecord);
                     response.Data = true;
                     response.StatusCode = HttpStatusCode.OK;
                 }
@@ -98,13 +98,13 @@ namespace CYRAREL.ADV.Core.Business.Services
                 StatusCode = HttpStatusCode.NotFound
             };
 
-            using (IUnitOfWork _unitOfWork = new Repository.Repositories.UnitOfWork(_connection))
+            using (IUnitOfWork unitOfWork = new Repository.Repositories.UnitOfWork(_connection))
             {
                 IList<EstimateResponse> data = new List<EstimateResponse>();
                 var safeLoginId = loginId?.Replace("'", "''");
                 var sqlQuery = "SELECT est.*, ctg.Name AS CategoryGroupName, ctg.Logo AS CategoryGroupRelativeUrl FROM Estimates est INNER JOIN CategoryGroups ctg ON est.CategoryGroupId = ctg.Id WHERE est.UserId ='" + safeLoginId + "' ORDER BY est.CreatedOn DESC";
 
-                data = _unitOfWork.GetCustomList<EstimateResponse>(sqlQuery).ToList();
+                data = unitOfWork.GetCustomList<EstimateResponse>(sqlQuery).ToList();
                 foreach (var item in data)
                 {
                     item.CategoryGroupRelativeUrl = item.CategoryGroupRelativeUrl == null ? null : @"/wwwroot/" + item.CategoryGroupRelativeUrl.Replace('\\', '/');
@@ -232,12 +232,12 @@ namespace CYRAREL.ADV.Core.Business.Services
                 StatusCode = HttpStatusCode.NotFound
             };
 
-            using (IUnitOfWork _unitOfWork = new Repository.Repositories.UnitOfWork(_connection))
+            using (IUnitOfWork unitOfWork = new Repository.Repositories.UnitOfWork(_connection))
             {
                 Customers? dbRecord = null;
                 var sqlQuery = "SELECT * FROM Customers WHERE EmailAddress=@EmailAddress";
                 // Get single record.
-                dbRecord = _unitOfWork.CustomersRepository.Get(new CommandDefinition(sqlQuery, new { EmailAddress = request.EmailAddress }));
+                dbRecord = unitOfWork.CustomersRepository.Get(new CommandDefinition(sqlQuery, new { EmailAddress = request.EmailAddress }));
                 if (dbRecord == null)
                 {
                     string passwordSalt = RandomNumberGenerator.GetHexString(32);
@@ -263,7 +263,7 @@ namespace CYRAREL.ADV.Core.Business.Services
                         ModifiedOn = DateTime.Now
                     };
 
-                    _unitOfWork.CustomersRepository.Add(dbRecord);
+                    unitOfWork.CustomersRepository.Add(dbRecord);
                     response.Data = new UserInfoResponse
                     {
                         LoginId = dbRecord.EmailAddress,
@@ -296,12 +296,12 @@ namespace CYRAREL.ADV.Core.Business.Services
                 StatusCode = HttpStatusCode.NotFound
             };
 
-            using (IUnitOfWork _unitOfWork = new Repository.Repositories.UnitOfWork(_connection))
+            using (IUnitOfWork unitOfWork = new Repository.Repositories.UnitOfWork(_connection))
             {
                 Customers? dbRecord = null;
                 var sqlQuery = "SELECT * FROM Customers WHERE EmailAddress=@EmailAddress";
                 // Get single record.
-                dbRecord = _unitOfWork.CustomersRepository.Get(new CommandDefinition(sqlQuery, new { EmailAddress = loginId }));
+                dbRecord = unitOfWork.CustomersRepository.Get(new CommandDefinition(sqlQuery, new { EmailAddress = loginId }));
                 if (dbRecord != null)
                 {
                     dbRecord.Password = _utilityFunctions.HashPassword(passwordSalt, password);
@@ -310,7 +310,7 @@ namespace CYRAREL.ADV.Core.Business.Services
                     dbRecord.ModifiedOn = DateTime.Now;
                     dbRecord.Status = true;
                     // Update record.
-                    _unitOfWork.CustomersRepository.Update(dbRecord);
+                    unitOfWork.CustomersRepository.Update(dbRecord);
                     response.Data = true;
                     response.StatusCode = HttpStatusCode.OK;
                 }
@@ -333,12 +333,12 @@ namespace CYRAREL.ADV.Core.Business.Services
                 StatusCode = HttpStatusCode.NotFound
             };
 
-            using (IUnitOfWork _unitOfWork = new Repository.Repositories.UnitOfWork(_connection))
+            using (IUnitOfWork unitOfWork = new Repository.Repositories.UnitOfWork(_connection))
             {
                 Customers? dbRecord = null;
                 var sqlQuery = "SELECT * FROM Customers WHERE EmailAddress=@EmailAddress";
                 // Get single record.
-                dbRecord = _unitOfWork.CustomersRepository.Get(new CommandDefinition(sqlQuery, new { EmailAddress = request.EmailAddress }));
+                dbRecord = unitOfWork.CustomersRepository.Get(new CommandDefinition(sqlQuery, new { EmailAddress = request.EmailAddress }));
                 if (dbRecord != null)
                 {
                     dbRecord.FirstName = request.FirstName;
@@ -356,7 +356,7 @@ namespace CYRAREL.ADV.Core.Business.Services
                     dbRecord.ModifiedBy = "TODO";
                     dbRecord.ModifiedOn = DateTime.Now;
 
-                    _unitOfWork.CustomersRepository.Update(dbRecord);
+                    unitOfWork.CustomersRepository.Update(dbRecord);
                     response.Data = true;
                     response.StatusCode = HttpStatusCode.OK;
                 }
@@ -378,10 +378,10 @@ namespace CYRAREL.ADV.Core.Business.Services
         {
             Customers? customerInfo = null;
             // Looking for customer account by its login id.
-            using (IUnitOfWork _unitOfWork = new Repository.Repositories.UnitOfWork(_connection))
+            using (IUnitOfWork unitOfWork = new Repository.Repositories.UnitOfWork(_connection))
             {
                 var sqlQuery = "SELECT * FROM Customers WHERE EmailAddress = @EmailAddress";
-                customerInfo = _unitOfWork.CustomersRepository.Get(new CommandDefinition(sqlQuery, new { EmailAddress = loginId }));
+                customerInfo = unitOfWork.CustomersRepository.Get(new CommandDefinition(sqlQuery, new { EmailAddress = loginId }));
             }
 
             return customerInfo;
