@@ -12,6 +12,8 @@ namespace CYRAREL.ADV.Core.Repository.Repositories
     {
         private static readonly string Table = typeof(T).Name;
         private static readonly string[] Columns = typeof(T).GetProperties().Select(p => p.Name).Where(n => n != "Id").ToArray();
+        private static readonly string InsertSql = "INSERT INTO " + Table + " (" + string.Join(", ", Columns) + ") VALUES (" + string.Join(", ", Columns.Select(c => "@" + c)) + "); SELECT SCOPE_IDENTITY()";
+        private static readonly string UpdateSql = "UPDATE " + Table + " SET " + string.Join(", ", Columns.Select(c => c + " = @" + c)) + " WHERE Id = @Id";
         private readonly IDbConnection _connection;
 
         public GenericRepository(IDbConnection connection)
@@ -31,14 +33,12 @@ namespace CYRAREL.ADV.Core.Repository.Repositories
 
         public long Add(T entity)
         {
-            string sql = "INSERT INTO " + Table + " (" + string.Join(", ", Columns) + ") VALUES (" + string.Join(", ", Columns.Select(c => "@" + c)) + "); SELECT SCOPE_IDENTITY()";
-            return _connection.ExecuteScalar<long>(sql, entity);
+            return _connection.ExecuteScalar<long>(InsertSql, entity);
         }
 
         public void Update(T entity)
         {
-            string sql = "UPDATE " + Table + " SET " + string.Join(", ", Columns.Select(c => c + " = @" + c)) + " WHERE Id = @Id";
-            _connection.Execute(sql, entity);
+            _connection.Execute(UpdateSql, entity);
         }
 
         public void Delete(T entity)
